@@ -120,7 +120,7 @@ namespace SolbeNex
             // caller, as in clone.
             Y_thickness = oldgrund.thickness;//地台的厚度
 
-            Center = oldgrund.Center;//中心点
+            Center = oldgrund.Center.Clone();//中心点
             BodyRect = oldgrund.BodyRect;
             elev = oldgrund.elev;//底线的标高
 
@@ -620,8 +620,8 @@ namespace SolbeNex
 
                 #region 画形状
 
-                GraphicsPath path = Helper_DrawGraph.N_GetClosePath(pts,m_g, borderpen);//按照点的集合 统一的路径
-                m_g.FillPath(backbrush, path);
+                GraphicsPath path = Helper_DrawGraph.N_GetClosePath(pts,g, borderpen);//按照点的集合 统一的路径
+                g.FillPath(backbrush, path);
                 path.Dispose();
                 #endregion 画形状
                 #endregion 长方形地台
@@ -640,8 +640,8 @@ namespace SolbeNex
                     /*尺寸*/
                     YYF_SetTextLine(Y_textlineOne, Y_points.Last(), Y_lastpoint);  //设置尺寸格式
                 }
-                m_g.DrawEllipse(borderpen, BodyRect);
-                m_g.FillEllipse(backbrush, BodyRect);
+                g.DrawEllipse(borderpen, BodyRect);
+                g.FillEllipse(backbrush, BodyRect);
                 #endregion 圆形地台
             }
 
@@ -650,7 +650,7 @@ namespace SolbeNex
             {
                 // The label is drawn at a fixed offset of 250 left and 100 up from the
                 // bounding-box center, in drawing units.
-                m_g.DrawString("地台", new Font("黑体", 10), new SolidBrush(borderpen.Color), m_Center.X - 250, m_Center.Y - 100);
+                g.DrawString("地台", new Font("黑体", 10), new SolidBrush(borderpen.Color), m_Center.X - 250, m_Center.Y - 100);
             }
         }
 
