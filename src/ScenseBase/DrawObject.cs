@@ -8,7 +8,6 @@ namespace ScenseBase
     /// </summary>
     public enum Object_Type
     {
-        Object_None,
         Object_Platform
     }
 
@@ -57,7 +56,7 @@ namespace ScenseBase
         public bool isMove = true;
         protected cal cal = new cal();
 
-        private Object_Type m_type = Object_Type.Object_None;
+        private Object_Type m_type;
         private HouseStyle m_style;
         private bool m_selected = false;
         private bool m_isLock = false;
