@@ -512,7 +512,7 @@ namespace SolbeNex
                     // The circle hit test relies on BodyRect, so it needs New_CalCenter (or a
                     // copied rect) to have run after the points were set.
                     path.AddEllipse(BodyRect);
-                    Region region = new Region(path);
+                    using (Region region = new Region(path))
                     if (region.IsVisible((PointF)p))
                     {
 
@@ -650,7 +650,9 @@ namespace SolbeNex
             {
                 // The label is drawn at a fixed offset of 250 left and 100 up from the
                 // bounding-box center, in drawing units.
-                g.DrawString("地台", new Font("黑体", 10), new SolidBrush(borderpen.Color), m_Center.X - 250, m_Center.Y - 100);
+                using (Font font = new Font("黑体", 10))
+                using (SolidBrush textbrush = new SolidBrush(borderpen.Color))
+                    g.DrawString("地台", font, textbrush, m_Center.X - 250, m_Center.Y - 100);
             }
         }
 
@@ -745,9 +747,10 @@ namespace SolbeNex
                 cal.Angle(center, angle, p1);   //转换角度
                 k++;
             }
-            // The cached center is rotated with the vertices, while BodyRect is left as it was
-            // until the next New_CalCenter call.
+            // The cached center is rotated with the vertices; a circle's BodyRect is rebuilt
+            // from its rotated points, since it is drawn and hit-tested from that rect.
             cal.Angle(center, angle, m_Center);   //转换角度
+            if (Y_Type == 1) New_CalCenter();
         }
         #endregion 旋转
 

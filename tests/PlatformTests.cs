@@ -262,6 +262,9 @@ public class PlatformTests
         p.rotate(new PointH(10, 20), 90);
         Assert.Equal(new PointH(10, 420), p.Points[1]);
         Assert.Equal(new PointH(-90, 220), p.Center);
+        var c = Circle(300, 300, 400);
+        c.rotate(new PointH(0, 0), 90);
+        Assert.Equal(HIT_STATE.hits_object, c.isHit(new PointH(-300, 300)).m_hitstate);
 
         p.mirror(new PointH(100, 0));
         Assert.Equal(new PointH(190, 420), p.Points[1]);

@@ -107,14 +107,18 @@ namespace ScenseBase
     /// </summary>
     public class DrawColor
     {
+        // Shared by every draw, which does not dispose them.
+        private readonly SolidBrush fill = new SolidBrush(Color.FromArgb(235, 225, 205)), selectedFill = new SolidBrush(Color.FromArgb(190, 215, 250));
+        private readonly Pen border = new Pen(Color.Black), selectedBorder = new Pen(Color.Blue), addingBorder = new Pen(Color.DarkOrange);
+
         public SolidBrush Get_Platform_Fill_Color(bool selected)
         {
-            return new SolidBrush(selected ? Color.FromArgb(190, 215, 250) : Color.FromArgb(235, 225, 205));
+            return selected ? selectedFill : fill;
         }
 
         public Pen Get_Platform_Border_Color(bool selected, bool adding)
         {
-            return new Pen(adding ? Color.DarkOrange : selected ? Color.Blue : Color.Black);
+            return adding ? addingBorder : selected ? selectedBorder : border;
         }
     }
 
