@@ -282,12 +282,12 @@ namespace SolbeNex
                 LoadBaseXml((XmlElement)Module);
                 //地台
                 XmlElement platformelement = (XmlElement)Module.SelectSingleNode("platform");
-                var _P_NewData = XMLHelper.New_GetOtherData(platformelement, "");
+                var platformData = XMLHelper.New_GetOtherData(platformelement, "");
                 // Platform extra data is kept under "base_object_class", while the skirting line's
                 // data is merged into the same dictionary under a separate key.
-                XMLHelper.New_GetOtherDatas(N_OtherInfos, "base_object_class", _P_NewData);
-                string _P_Info = XMLHelper.New_GetDictionaryData(_P_NewData, "Info");
-                m_scene.New_DownLoadNotFile_ForTieTu(_P_Info);
+                XMLHelper.New_GetOtherDatas(N_OtherInfos, "base_object_class", platformData);
+                string platformTexture = XMLHelper.New_GetDictionaryData(platformData, "Info");
+                m_scene.New_DownLoadNotFile_ForTieTu(platformTexture);
                 // float.Parse uses the current culture, so the text must use the same decimal
                 // separator that ToString wrote in savetoxml.
                 Y_thickness = float.Parse(platformelement.GetAttribute("thickness"));
@@ -309,14 +309,14 @@ namespace SolbeNex
                 // falls back to the polygon type 0.
                 Y_Type = (platformelement.GetAttribute("shapetype") == "circle") ? 1 : 0;
                 XmlElement sectionElement = (XmlElement)Module.SelectSingleNode("section");
-                XmlElement ouerboundaryElement = (XmlElement)sectionElement.SelectSingleNode("outerboundary");
+                XmlElement outerboundaryElement = (XmlElement)sectionElement.SelectSingleNode("outerboundary");
                 // Order matters here: Y_Type must be set before any AddPoint call, because
                 // AddPoint recalculates the center and that calculation branches on the type.
                 if (Y_Type == 0)
                 {
-                    if (ouerboundaryElement != null)
+                    if (outerboundaryElement != null)
                     {
-                        XmlNodeList vertexs = ouerboundaryElement.GetElementsByTagName("vertex");
+                        XmlNodeList vertexs = outerboundaryElement.GetElementsByTagName("vertex");
                         #region 顶点
                         for (int i = 0; i < vertexs.Count; i++)
                         {
@@ -336,7 +336,7 @@ namespace SolbeNex
                     // rim; the radius is their distance. For example, with a center at (1000, 500)
                     // and a radius of 300, the points are (1000, 500) and (1300, 500).
                     AddPoint(new PointH(position.X, position.Y));
-                    XmlElement cirNode = (XmlElement)ouerboundaryElement.SelectSingleNode("shape");
+                    XmlElement cirNode = (XmlElement)outerboundaryElement.SelectSingleNode("shape");
                     float rad = float.Parse(cirNode.GetAttribute("radius"));
                     AddPoint(new PointH(position.X + rad, position.Y));
                 }
@@ -345,22 +345,16 @@ namespace SolbeNex
                 if (footElement != null)
                 {
                     //N_OtherInfos信息读取
-                    var _O_NewData = N_OtherInfos;
-                    var _A_NewData = XMLHelper.New_GetOtherData(footElement, "");
-                    XMLHelper.New_GetOtherDatas(_O_NewData, "base_object_class_zsline", _A_NewData);
-                    string _B_Info = XMLHelper.New_GetDictionaryData(_A_NewData, "Info");
-                    m_scene.New_DownLoadNotFile_ForTieTu(_B_Info);
+                    var footData = XMLHelper.New_GetOtherData(footElement, "");
+                    XMLHelper.New_GetOtherDatas(N_OtherInfos, "base_object_class_zsline", footData);
+                    string footTexture = XMLHelper.New_GetDictionaryData(footData, "Info");
+                    m_scene.New_DownLoadNotFile_ForTieTu(footTexture);
                     Y_havefoot = int.Parse(footElement.GetAttribute("Exists"));
                     Y_sect = footElement.GetAttribute("Sect");
                     ZsLine_height = float.Parse(footElement.GetAttribute("height"));
                     ZsLine_depth = float.Parse(footElement.GetAttribute("depth"));
                     Zsline_data3D = footElement.InnerXml;
                 }
-
-                //材质Element
-                XmlElement mtElement = (XmlElement)Module.SelectSingleNode("material");
-
-                XmlElement object2dSelfElement = (XmlElement)Module.SelectSingleNode("object2dSelf");
 
                 XmlElement data3DElement = (XmlElement)Module.SelectSingleNode("data3D");
                 if (data3DElement != null)
