@@ -248,8 +248,7 @@ namespace SolbeNex
             {
                 for (int j = 0; j < Y_points.Count; j++)
                 {
-                    PointH pts = Y_points[j];
-                    grund.Points.Add(pts.Clone());
+                    grund.Points.Add(Y_points[j].Clone());
                 }
             }
 
@@ -411,7 +410,7 @@ namespace SolbeNex
             shapeElement.SetAttribute("type", type);
             if (Y_Type == 0)
             {
-                bool flag = false;
+                bool hasArc = false;
                 foreach (var pp in Points)
                 {
                     XmlElement vertexNode = (XmlElement)outdoc.CreateNode(XmlNodeType.Element, "vertex", "");
@@ -421,14 +420,13 @@ namespace SolbeNex
                     // back onto "position", so the first point always serialises as its own
                     // offset.
                     vertexNode.SetAttribute("pos", PointTool.getXingDuiPoint(Y_points[0], pp));
-                    bool b = Helper_DrawGraph.SetXMLData(vertexNode, pp);
-                    if (b)
+                    if (Helper_DrawGraph.SetXMLData(vertexNode, pp))
                     {
-                        flag = true;
+                        hasArc = true;
                     }
                     shapeElement.AppendChild(vertexNode);
                 }
-                if (flag) shapeElement.SetAttribute("flag", "1");
+                if (hasArc) shapeElement.SetAttribute("flag", "1");
             }
             else//圆形此处的半径是保持不变性的。
             {
@@ -532,20 +530,16 @@ namespace SolbeNex
             if (Y_points.Count < 1)
                 return false;//非法
             
-            using (GraphicsPath path = new GraphicsPath())//k统一的路径
+            PointF[] _points = new PointF[Y_points.Count];
+            bool new_Is_Select = true;
+            for (var i = 0; i < Y_points.Count; i++)
             {
-                PointF[] _points = new PointF[Y_points.Count];
-                bool new_Is_Select = true;
-                for (var i = 0; i < Y_points.Count; i++)
-                {
-                    _points[i] = (PointF)Y_points[i];//就算没加尺寸线 也应该是正确的
-                    // An object is box-selected only when every vertex lies inside the rectangle;
-                    // a partial overlap never selects it.
-                    if (!selectrec.Contains(_points[i])) new_Is_Select = false;
-                }
-                if (new_Is_Select) return true;
-                return false;
+                _points[i] = (PointF)Y_points[i];//就算没加尺寸线 也应该是正确的
+                // An object is box-selected only when every vertex lies inside the rectangle;
+                // a partial overlap never selects it.
+                if (!selectrec.Contains(_points[i])) new_Is_Select = false;
             }
+            return new_Is_Select;
         }
         #endregion 框选
 
@@ -685,11 +679,11 @@ namespace SolbeNex
             // Only the delta is applied, so the same base point and target can be passed from any
             // reference. For example, moving from (0, 0) to (50, -20) shifts every vertex by (50,
             // -20).
-            PointH ppp = new PointH(p.X - center.X, p.Y - center.Y);
+            PointH offset = new PointH(p.X - center.X, p.Y - center.Y);
 
             foreach (PointH point in Y_points)
             {
-                cal.Translate(ppp, point);
+                cal.Translate(offset, point);
             }
 
             New_CalCenter();
@@ -711,7 +705,7 @@ namespace SolbeNex
         /// <param name="center">基点</param>
         public override void mirror(PointH center, Mirror_Type mirrortype = Mirror_Type.None)
         {
-            bool b = false;
+            bool hasArc = false;
             foreach (var p1 in Y_points)
             {
                 cal.mirror(center, p1, mirrortype);   //计算对称变换 X/Y轴镜像   
@@ -720,10 +714,10 @@ namespace SolbeNex
                 // because mirroring reverses the winding that arcs depend on.
                 if (p1.N_Type != PointHType.line)
                 {
-                    b = true;
+                    hasArc = true;
                 }
             }
-            if (b)
+            if (hasArc)
             {
                 Helper_DrawGraph.N_SetPointsIsArc(Y_points);
             }
@@ -735,11 +729,9 @@ namespace SolbeNex
         #region 旋转
         public override void rotate(PointH center, float angle)
         {
-            int k = 0;
             foreach (var p1 in Y_points)
             {
                 cal.Angle(center, angle, p1);   //转换角度
-                k++;
             }
             // The cached center is rotated with the vertices; a circle's BodyRect is rebuilt
             // from its rotated points, since it is drawn and hit-tested from that rect.
